@@ -55,7 +55,6 @@ public class AnimationState : State,IAnimationDelegate
         }
         
         PlayLetterAudio(true);
-        _stateManager.grider.enabled = false;
     }
 
     public override void Updates()

@@ -3,4 +3,3 @@
 /// IAnimationDelegate.
 /// </summary>
 [System.Serializable]public enum Action{Enable, Disable, Pause, Delete }
-public enum Side{ Left, Right}
