@@ -22,7 +22,7 @@ public class Host
     private readonly ButtonElement _letterButton;
     private readonly ChangeBetveenToScenes _sceneChanger;
     private readonly TextWriter _out;
-    private State _shownState;
+    private State _shownState, _shownPrevious;
 
     public Host(TextWriter output, bool isDemoFest, bool isUsingNormalTransform)
     {
@@ -232,13 +232,14 @@ public class Host
     private void Report()
     {
         var current = GameManager.CurrentState;
-        if (current == _shownState)
-            return;
         var previous = StateManager.PreviuseState;
+        if (current == _shownState && previous == _shownPrevious)
+            return;
         if (previous != null && previous != _shownState)
             _out.WriteLine($"{Time.time,7:0.00}s  {previous.name}");
         _out.WriteLine($"{Time.time,7:0.00}s  {current.name}  letter {Letter()}");
         _shownState = current;
+        _shownPrevious = previous;
     }
 
     private string Letter()

@@ -39,14 +39,14 @@ namespace UnityEngine
         {
             if (obj == null)
                 return;
-            obj.destroyed = true;
             if (obj is GameObject gameObject)
             {
-                GameObject.All.Remove(gameObject);
-                gameObject.DestroyComponents();
                 foreach (var child in GameObject.All.Where(o => o.transform.parent == gameObject.transform).ToArray())
                     Destroy(child);
+                GameObject.All.Remove(gameObject);
+                gameObject.DestroyComponents();
             }
+            obj.destroyed = true;
         }
 
         /// <summary>Only objects active in the hierarchy are found.</summary>
