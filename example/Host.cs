@@ -197,7 +197,7 @@ public class Host
             case "letter" when n[0] >= 0 && n[0] < GameManager.Letters.Length:
                 _letterButton.CallIndex((int)n[0]);
                 break;
-            case "about":
+            case "about" when !StateManager.AboutCanvase.activeSelf:
                 GameManager.SetState(About);
                 break;
             case "back" when StateManager.AboutCanvase.activeSelf:

@@ -159,11 +159,14 @@ public class JobTests
     }
 
     [Fact]
-    public void LeavingDrawing_WipesTheStrokes()
+    public void LeavingDrawing_WipesTheStrokesAndThePointsPassed()
     {
         var host = Play("letter 3;wait 1.2;drag -1 1 -1 0 -1 -1;pause");
-
         Assert.Equal(new[] { 0, 0 }, Lines());
+
+        host.Run("pause");
+        host.Run("drag 1 1 1 0 1 -1");
+        Assert.Equal("Drawing", StateOf(host));
     }
 
     [Theory]
@@ -231,15 +234,15 @@ public class JobTests
     }
 
     [Fact]
-    public void Pause_PausesAndPressedAgainReturnsToThePreviousState()
+    public void Pause_HoldsTheAnimationAndPressedAgainReturnsToIt()
     {
-        var host = Play("letter 5;wait 0.5;pause;click 6 0;wait 2");
+        var host = Play("letter 5;wait 1.5;pause;click 6 0;wait 3");
         Assert.Equal("Pause", StateOf(host));
         Assert.Equal("paused", host.StateManager.PauseButton.sprite.name);
         Assert.Equal(5, host.GameManager.CurrentLetterIndex);
 
         host.Run("pause");
-        Assert.Equal("Waiting", StateOf(host));
+        Assert.Equal("Animation", StateOf(host));
         Assert.Equal("playing", host.StateManager.PauseButton.sprite.name);
         Assert.True(host.StateManager.LetterSlider.enabled);
     }
