@@ -170,9 +170,11 @@ public class Host
         }
 
         var verb = words.FirstOrDefault();
+        if (verb == null)
+            return;
         var arguments = new[] { "wait", "letter", "scene" }.Contains(verb) ? 1 : new[] { "click", "drag" }.Contains(verb) ? 2 : 0;
         var isWellFormed = n != null && (verb == "drag" ? n.Length >= 2 && n.Length % 2 == 0 : n.Length == arguments);
-        if (verb == null || !isWellFormed)
+        if (!isWellFormed)
         {
             _out.WriteLine("unknown command: " + command);
             return;
