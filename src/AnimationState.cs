@@ -39,8 +39,7 @@ public class AnimationState : State,IAnimationDelegate
         }
         else if (_currentAnimation == null)
         {
-            var animation = _gameManager.CurrentLoadedLetter.Animation;
-            _currentAnimation = _gameManager.MyInstansiate(animation,_stateManager.AnimationHolder.transform );
+            _currentAnimation = _gameManager.MyInstansiate(_gameManager.CurrentLoadedLetter.Animation,_stateManager.AnimationHolder.transform );
             // Finds whichever AnimationController is in the scene, which assumes exactly one
             // exists after instantiation.
             _animatorController = Object.FindObjectOfType<AnimationController>();
@@ -64,9 +63,8 @@ public class AnimationState : State,IAnimationDelegate
         {
             
             Vector2 clickPoint = _stateManager._mainCamera.ScreenToWorldPoint(Input.mousePosition);
-            var magnitude = clickPoint.magnitude;
             // Only clicks within 3.5 world units of the origin count toward the two-click skip.
-            if (magnitude < 3.5)
+            if (clickPoint.magnitude < 3.5)
             {
                 _clickCount++;
             }

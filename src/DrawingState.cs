@@ -92,9 +92,7 @@ public class DrawingState : State
         // mode.
         if (!_gameManager.IsUsingNormalTransform)
         {
-            var g = _gameManager.CurrentLoadedLetter.Yposition;
-            var position = new Vector3(0, g, 0);
-            _stateManager.Hand.transform.position = position;
+            _stateManager.Hand.transform.position = new Vector3(0, _gameManager.CurrentLoadedLetter.Yposition, 0);
         }
 
 

@@ -57,8 +57,7 @@ public class TrasitionState : State
         if (_side == Side.Left)
         {
             _isleft = true;
-            int index = _gameManager.CurrentLetterIndex;
-            int i = index - 1;
+            int i = _gameManager.CurrentLetterIndex - 1;
             // Left goes to the previous letter. In demo mode index 0 takes its height from letter
             // 32.
             if(i >= 0)
@@ -72,8 +71,7 @@ public class TrasitionState : State
         else if (_side == Side.Right)
         {
             _isleft = false;
-            int index = _gameManager.CurrentLetterIndex;
-            int i = index + 1;
+            int i = _gameManager.CurrentLetterIndex + 1;
             if(i <= 32)
                 _zeroP.y = _gameManager.Letters[i].Yposition;
             else if(_gameManager.IsDemoFest)
