@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lets one animation be enabled, disabled, paused or deleted without knowing its concrete type.
 /// </summary>

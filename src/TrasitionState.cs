@@ -11,7 +11,6 @@ public class TrasitionState : State
     private GameManager _gameManager;
     private StateManager _stateManager;
     private Slider _slider;
-    private int _index;
     
     private Transform[] _holder;
     
@@ -40,7 +39,6 @@ public class TrasitionState : State
     private readonly Vector3 _minScale = new Vector3(.4f,.4f,.4f);
     private readonly Vector3 _maxScale = new Vector3(1f,1f,1f);
     
-    private float _direction;
     private bool _isleft;
 
     public override void Starts(GameManager gm,StateManager sm)

@@ -10,7 +10,6 @@ public class TrasitionStateNormal : State
     private GameManager _gameManager;
     private StateManager _stateManager;
     private Slider _slider;
-    private int _index;
     
     private Transform[] _holder;
     
